@@ -41,6 +41,13 @@ namespace Doppeldecker
         public static int bottomBorder = -20;
 
         public static Vector3 gravitation = new Vector3(0f, -0.1f, 0f);
+        /// <summary>
+        /// How far a colliding node sinks per update: the downward part of gravitation.
+        /// </summary>
+        public static float gravity
+        {
+            get { return -gravitation.Y; }
+        }
 
         public static int inventoryWidth = 10;
         public static int inventoryHeight = 10;

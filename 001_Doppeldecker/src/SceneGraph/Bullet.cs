@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using BoxCollider;
 using Doppeldecker.Interface;
+using PASS = Doppeldecker.SceneGraph.SceneGraph.PASS;
 
 namespace Doppeldecker.SceneGraph
 {

@@ -1,6 +1,7 @@
 using Doppeldecker.Characters;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
+using PASS = Doppeldecker.SceneGraph.SceneGraph.PASS;
 
 namespace Doppeldecker.SceneGraph
 {

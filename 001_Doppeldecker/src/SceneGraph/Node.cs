@@ -19,6 +19,7 @@ namespace Doppeldecker.SceneGraph
 
         public Matrix transform = Matrix.Identity;
         public Matrix lasttransform = Matrix.Identity;
+        public Matrix lastlasttransform = Matrix.Identity;
 
         public Vector3 force = Vector3.Zero;
 
