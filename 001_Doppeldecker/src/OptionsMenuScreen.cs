@@ -34,7 +34,7 @@ namespace Doppeldecker
 
         /// <summary>
         /// Static, so the shown selection survives closing and reopening the menu. It starts at OFF
-        /// and the third entry, whatever the device actually uses.
+        /// and the fourth entry, the size Game1 starts with.
         /// </summary>
         static string[] fullscreens = new string[] { "OFF", "ON" };
         static int currentFullscreen = 0;
@@ -43,7 +43,7 @@ namespace Doppeldecker
         /// Only the labels; the sizes applied come from GameConstants.resolutions by the same
         /// index, so both arrays must keep the same order and length.
         /// </summary>
-        static string[] resolutions = new string[] { "640x480", "800x600", "1024x768", "1280x800", "1680x1050"  };
+        static string[] resolutions = new string[] { "640x480", "800x600", "1024x768", "1280x720", "1280x800", "1680x1050", "1920x1080" };
         static int currentResolution =3;
 
         MenuEntry fullscreenMenuEntry;

@@ -67,8 +67,8 @@ namespace Microsoft.Xna.Framework.Content
             if (type == typeof(Texture2D))
             {
                 using (Image image = Image.FromFile(path + extension))
+                using (Bitmap bitmap = new Bitmap(image.Width, image.Height, PixelFormat.Format32bppArgb))
                 {
-                    Bitmap bitmap = new Bitmap(image.Width, image.Height, PixelFormat.Format32bppArgb);
                     using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
                     {
                         g.DrawImage(image, 0, 0, image.Width, image.Height);

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
 using DrawingColor = System.Drawing.Color;
 
 namespace Microsoft.Xna.Framework.Graphics
@@ -172,13 +173,22 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class Texture2D
     {
-        internal Bitmap bitmap;
+        readonly int[] pixels;
+        Bitmap drawn;
+        int drawnWidth;
+        int drawnHeight;
+        Color drawnColor;
+        bool drawnOpaque;
 
         internal Texture2D(Bitmap bitmap)
         {
-            this.bitmap = bitmap;
             Width = bitmap.Width;
             Height = bitmap.Height;
+            pixels = new int[Width * Height];
+            BitmapData data = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, Width, Height), ImageLockMode.ReadOnly,
+                                              PixelFormat.Format32bppArgb);
+            Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
+            bitmap.UnlockBits(data);
         }
 
         internal Texture2D(int width, int height)
@@ -189,6 +199,51 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public int Width { get; private set; }
         public int Height { get; private set; }
+
+        /// <summary>
+        /// The texture scaled (nearest texel) to width x height and multiplied by the colour; kept
+        /// until it is asked for at another size or colour.
+        /// </summary>
+        internal Bitmap scaled(int width, int height, Color color, bool opaque)
+        {
+            if (pixels == null || width <= 0 || height <= 0)
+            {
+                return null;
+            }
+            if (drawn != null && drawnWidth == width && drawnHeight == height && drawnOpaque == opaque &&
+                drawnColor.Equals(color))
+            {
+                return drawn;
+            }
+            int[] result = new int[width * height];
+            for (int y = 0; y < height; y++)
+            {
+                int row = (int)((long)y * Height / height) * Width;
+                for (int x = 0; x < width; x++)
+                {
+                    int texel = pixels[row + (int)((long)x * Width / width)];
+                    int a = opaque ? 255 : ((texel >> 24) & 255) * color.A / 255;
+                    int r = ((texel >> 16) & 255) * color.R / 255;
+                    int g = ((texel >> 8) & 255) * color.G / 255;
+                    int b = (texel & 255) * color.B / 255;
+                    result[y * width + x] = (a << 24) | (r << 16) | (g << 8) | b;
+                }
+            }
+            if (drawn != null)
+            {
+                drawn.Dispose();
+            }
+            drawn = new Bitmap(width, height, PixelFormat.Format32bppArgb);
+            BitmapData data = drawn.LockBits(new System.Drawing.Rectangle(0, 0, width, height), ImageLockMode.WriteOnly,
+                                             PixelFormat.Format32bppArgb);
+            Marshal.Copy(result, 0, data.Scan0, result.Length);
+            drawn.UnlockBits(data);
+            drawnWidth = width;
+            drawnHeight = height;
+            drawnColor = color;
+            drawnOpaque = opaque;
+            return drawn;
+        }
     }
 
     public class RenderTarget2D
@@ -313,27 +368,15 @@ namespace Microsoft.Xna.Framework.Graphics
         public void Draw(Texture2D texture, Rectangle destination, Color color)
         {
             System.Drawing.Graphics g = device.target;
-            if (g == null || texture.bitmap == null)
+            bool opaque = blendMode == SpriteBlendMode.None;
+            Bitmap image = texture.scaled(destination.Width, destination.Height, color, opaque);
+            if (g == null || image == null)
             {
                 return;
             }
-            bool opaque = blendMode == SpriteBlendMode.None;
-            ColorMatrix tint = new ColorMatrix();
-            tint.Matrix00 = color.R / 255f;
-            tint.Matrix11 = color.G / 255f;
-            tint.Matrix22 = color.B / 255f;
-            tint.Matrix33 = opaque ? 0f : color.A / 255f;
-            tint.Matrix43 = opaque ? 1f : 0f;
-            using (ImageAttributes attributes = new ImageAttributes())
-            {
-                attributes.SetColorMatrix(tint);
-                attributes.SetWrapMode(WrapMode.TileFlipXY);
-                g.CompositingMode = opaque ? CompositingMode.SourceCopy : CompositingMode.SourceOver;
-                g.DrawImage(texture.bitmap,
-                            new System.Drawing.Rectangle(destination.X, destination.Y, destination.Width, destination.Height),
-                            0, 0, texture.Width, texture.Height, GraphicsUnit.Pixel, attributes);
-                g.CompositingMode = CompositingMode.SourceOver;
-            }
+            g.CompositingMode = opaque ? CompositingMode.SourceCopy : CompositingMode.SourceOver;
+            g.DrawImageUnscaled(image, destination.X, destination.Y);
+            g.CompositingMode = CompositingMode.SourceOver;
         }
 
         public void Draw(Texture2D texture, Vector2 position, Color color)
