@@ -362,12 +362,14 @@ namespace Doppeldecker
 
         /// <summary>
         /// Order matters: the old level is cleared before the new one is read, and the player is
-        /// reset last.
+        /// reset last; a player 1 that died is back in pcs.
         /// </summary>
         public void startNewGame(string level) {
             sweepCurrentLevel();
             initLevel(level);
             player1Character.resetValues();
+            if (!pcs.Contains(player1Character))
+                pcs.Insert(0, player1Character);
         }
 
         /// <summary>
@@ -391,6 +393,8 @@ namespace Doppeldecker
         /// </summary>
         public void sweepCurrentLevel() {
             c_enemies.Clear();
+            player1Character.opponents.Clear();
+            player2Character.opponents.Clear();
             if (level != null) {
                 level.getNodes().Clear();
             }
@@ -416,12 +420,13 @@ namespace Doppeldecker
 
         /// <summary>
         /// Tests every bullet of c against every opponent of c; opponents and bullets are updated
-        /// here as a side effect, so each is updated once per opponent.
+        /// here as a side effect, so each is updated once per opponent. An opponent that dies in
+        /// its update leaves c.opponents.
         /// </summary>
         private void check_bulletCollision(Character c, GameTime gameTime) {
             for (int j = 0; j < c.opponents.Count; j++) {
                 c.opponents[j].update(gameTime);
-                for (int i = 0; i < c.bullets.Count; i++) {
+                for (int i = 0; i < c.bullets.Count && j < c.opponents.Count; i++) {
                     c.bullets[i].update(gameTime);
                     // Same absolute-coordinate comparison as the AI check, on all three axes, with
                     // a threshold of 10 units.

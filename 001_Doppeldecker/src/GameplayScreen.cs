@@ -31,5 +31,13 @@ namespace Doppeldecker
                 Game1.get().UpdateGame(gameTime);
             }
         }
+
+        public override void HandleInput(InputState input)
+        {
+            if (input.PauseGame)
+            {
+                ScreenManager.AddScreen(new PauseMenuScreen());
+            }
+        }
     }
 }

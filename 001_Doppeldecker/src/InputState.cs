@@ -37,6 +37,11 @@ namespace Doppeldecker
             get { return IsNewKeyPress(Keys.Escape); }
         }
 
+        public bool PauseGame
+        {
+            get { return IsNewKeyPress(Keys.Escape); }
+        }
+
         bool IsNewKeyPress(Keys key)
         {
             return currentKeyboardState.IsKeyDown(key) && lastKeyboardState.IsKeyUp(key);

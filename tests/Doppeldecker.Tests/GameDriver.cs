@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using System.Reflection;
+using Doppeldecker.Interface;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -14,9 +17,26 @@ namespace Doppeldecker.Tests
     /// </summary>
     static class GameDriver
     {
+        static readonly Stopwatch clock = Stopwatch.StartNew();
+
         public static Game1 game
         {
             get { return Game1.get(); }
+        }
+
+        /// <summary>
+        /// One frame, at most 60 a second as in the window: the levels move their assets per frame
+        /// and the planes per millisecond.
+        /// </summary>
+        public static void frame()
+        {
+            int wait = 16 - (int)clock.ElapsedMilliseconds;
+            if (wait > 0)
+            {
+                Thread.Sleep(wait);
+            }
+            clock.Restart();
+            game.Tick();
         }
 
         /// <summary>
@@ -26,7 +46,7 @@ namespace Doppeldecker.Tests
         {
             for (int i = 0; i < maxTicks && !condition(); i++)
             {
-                game.Tick();
+                frame();
             }
             Assert.True(condition(), "state not reached within " + maxTicks + " frames");
         }
@@ -35,7 +55,7 @@ namespace Doppeldecker.Tests
         {
             for (int i = 0; i < frames; i++)
             {
-                game.Tick();
+                frame();
             }
         }
 
@@ -45,9 +65,9 @@ namespace Doppeldecker.Tests
         public static void press(params Keys[] keys)
         {
             Keyboard.SetState(new KeyboardState(keys));
-            game.Tick();
+            frame();
             Keyboard.SetState(new KeyboardState());
-            game.Tick();
+            frame();
         }
 
         public static GameScreen[] screens
@@ -100,12 +120,56 @@ namespace Doppeldecker.Tests
         /// </summary>
         public static MainMenuScreen toMainMenu()
         {
-            game.Tick();
+            frame();
             Keyboard.SetState(new KeyboardState());
             LoadingScreen.Load(game.screenManager, false, new BackgroundScreen(), new MainMenuScreen());
             MainMenuScreen menu = waitFor<MainMenuScreen>();
             Assert.Equal(new[] { typeof(BackgroundScreen), typeof(MainMenuScreen) }, screens.Select(s => s.GetType()));
             return menu;
+        }
+    
+        /// <summary>
+        /// Starts a level the way the menus do: the gameplay screen through the loading screen.
+        /// </summary>
+        public static void play(string level)
+        {
+            toMainMenu();
+            LoadingScreen.Load(game.screenManager, true, new GameplayScreen());
+            game.startNewGame(level);
+            waitFor<GameplayScreen>();
+        }
+
+        /// <summary>
+        /// Holds the arrow keys that bring player 1 within 30 units of x and y.
+        /// </summary>
+        public static void steerTo(float x, float y)
+        {
+            for (int i = 0; i < 1000; i++)
+            {
+                List<Keys> keys = new List<Keys>();
+                float dx = x - game.player1Character.getPosition().X;
+                float dy = y - game.player1Character.getPosition().Y;
+                if (dx > 30) keys.Add(Keys.Left);
+                if (dx < -30) keys.Add(Keys.Right);
+                if (dy > 30) keys.Add(Keys.Down);
+                if (dy < -30) keys.Add(Keys.Up);
+                if (keys.Count == 0)
+                {
+                    break;
+                }
+                Keyboard.SetState(new KeyboardState(keys.ToArray()));
+                frame();
+            }
+            Keyboard.SetState(new KeyboardState());
+        }
+
+        public static Queue<string> log
+        {
+            get
+            {
+                return (Queue<string>)typeof(SceneGui).GetField("loglist", BindingFlags.NonPublic | BindingFlags.Static)
+                                                       .GetValue(null);
+            }
         }
     }
 }

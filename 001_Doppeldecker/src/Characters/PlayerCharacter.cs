@@ -33,7 +33,7 @@ namespace Doppeldecker.Characters
         }
 
         /// <summary>
-        /// Resets the attributes the constructor sets, but leaves lives unchanged.
+        /// Resets the attributes and lives the constructor sets.
         /// </summary>
         public void resetValues()
         {
@@ -42,6 +42,7 @@ namespace Doppeldecker.Characters
             set_attribute(SPEED, 0);
             set_attribute(SPEED_MAX, 10);
             set_attribute(SPEED_MIN, -5);
+            setLives(3);
             setName("Player");
             setType("player");
         }

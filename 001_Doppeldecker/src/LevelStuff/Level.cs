@@ -152,12 +152,15 @@ namespace Doppeldecker.LevelStuff
                 // wenn der Node mit Namen des FBX-In-Game-Modells erstellt wurde, wird die entsprechende Position gesetzt
                 helper_node.transform.Translation = assetPositions[k];
 
-                // Only assets named exactly "enemy" also become opponents of the player.
+                // Only assets named exactly "enemy" also become opponents of the players, and player 1
+                // becomes theirs.
                 if (assetNames[k] == "enemy")
                 {
                     Enemy new_enemy = new Enemy(helper_node);
+                    new_enemy.opponents.Add(Game1.get().player1Character);
                     Game1.get().c_enemies.Add(new_enemy);
                     Game1.get().player1Character.opponents.Add(new_enemy);
+                    Game1.get().player2Character.opponents.Add(new_enemy);
                 }
                 // dem Rootnode der Scene wird der Node zugewiesen
                 // somit ist das Modell in der Scene vorhanden und wird auch gerendert

@@ -24,6 +24,8 @@ namespace Doppeldecker.Screens
       resumeGameMenuEntry.Selected += OnCancel;
       optionsMenuEntry.Selected += OptionsMenuEntrySelected;
       quitGameMenuEntry.Selected += QuitGameMenuEntrySelected;
+
+      MenuEntries.Add(quitGameMenuEntry);
     }
 
     void OptionsMenuEntrySelected(object sender, EventArgs e)
