@@ -9,8 +9,6 @@ namespace Doppeldecker
     /// </summary>
     public abstract class GameScreen
     {
-        TimeSpan transitionOnTime = TimeSpan.Zero;
-        TimeSpan transitionOffTime = TimeSpan.Zero;
         /// <summary>
         /// 0 is fully on, 1 fully off; a new screen starts off and transitions on.
         /// </summary>
@@ -23,17 +21,9 @@ namespace Doppeldecker
         /// </summary>
         public bool IsPopup { get; protected set; }
 
-        public TimeSpan TransitionOnTime
-        {
-            get { return transitionOnTime; }
-            protected set { transitionOnTime = value; }
-        }
+        public TimeSpan TransitionOnTime { get; protected set; }
 
-        public TimeSpan TransitionOffTime
-        {
-            get { return transitionOffTime; }
-            protected set { transitionOffTime = value; }
-        }
+        public TimeSpan TransitionOffTime { get; protected set; }
 
         public float TransitionPosition
         {
@@ -91,20 +81,20 @@ namespace Doppeldecker
             if (IsExiting)
             {
                 screenState = ScreenState.TransitionOff;
-                if (!UpdateTransition(gameTime, transitionOffTime, 1))
+                if (!UpdateTransition(gameTime, TransitionOffTime, 1))
                 {
                     ScreenManager.RemoveScreen(this);
                 }
             }
             else if (coveredByOtherScreen)
             {
-                screenState = UpdateTransition(gameTime, transitionOffTime, 1)
+                screenState = UpdateTransition(gameTime, TransitionOffTime, 1)
                               ? ScreenState.TransitionOff
                               : ScreenState.Hidden;
             }
             else
             {
-                screenState = UpdateTransition(gameTime, transitionOnTime, -1)
+                screenState = UpdateTransition(gameTime, TransitionOnTime, -1)
                               ? ScreenState.TransitionOn
                               : ScreenState.Active;
             }
@@ -145,7 +135,7 @@ namespace Doppeldecker
         /// </summary>
         public void ExitScreen()
         {
-            if (transitionOffTime == TimeSpan.Zero)
+            if (TransitionOffTime == TimeSpan.Zero)
             {
                 ScreenManager.RemoveScreen(this);
             }

@@ -2,7 +2,7 @@
 // the types the game names; there is no sound here.
 namespace Microsoft.Xna.Framework.Audio
 {
-    public enum AudioStopOptions { AsAuthored, Immediate }
+    public enum AudioStopOptions { Immediate }
 
     public class AudioEngine
     {

@@ -41,7 +41,7 @@ namespace Microsoft.Xna.Framework
         }
     }
 
-    public class GameComponent : IDisposable
+    public class GameComponent
     {
         public GameComponent(Game game)
         {
@@ -55,10 +55,6 @@ namespace Microsoft.Xna.Framework
         }
 
         public virtual void Update(GameTime gameTime)
-        {
-        }
-
-        public void Dispose()
         {
         }
     }

@@ -18,11 +18,11 @@ namespace Microsoft.Xna.Framework.Graphics
     public enum SurfaceFormat { Unknown, Color, Single, HalfSingle }
     public enum MultiSampleType { None }
     public enum DepthFormat { Depth24 }
-    public enum TextureUsage { None, Linear }
+    public enum TextureUsage { Linear }
     public enum QueryUsages { None }
     public enum ResourceType { RenderTarget }
     public enum FillMode { Solid, WireFrame }
-    public enum CullMode { None, CullClockwiseFace, CullCounterClockwiseFace }
+    public enum CullMode { CullClockwiseFace, CullCounterClockwiseFace }
     public enum PrimitiveType { TriangleList }
     public enum SpriteBlendMode { None, AlphaBlend }
     public enum SpriteSortMode { Deferred }

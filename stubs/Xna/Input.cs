@@ -1,7 +1,7 @@
 // Stand-in for the XNA Framework 3.1 input (Microsoft.Xna.Framework.Input): own code written from
 // the game's calls. Keyboard and Mouse take their state from the game window's events, or from a
 // test's own SetState call. There is no gamepad here: GamePad reports a pad that is not connected
-// unless a test sets a state.
+// (sticks at rest, no button down) unless a test sets a state.
 using System.Collections.Generic;
 
 namespace Microsoft.Xna.Framework.Input
@@ -11,7 +11,6 @@ namespace Microsoft.Xna.Framework.Input
     /// </summary>
     public enum Keys
     {
-        None = 0,
         Enter = 13,
         Escape = 27,
         Space = 32,
@@ -155,11 +154,9 @@ namespace Microsoft.Xna.Framework.Input
             : this()
         {
             Left = leftThumbstick;
-            Right = rightThumbstick;
         }
 
         public Vector2 Left { get; private set; }
-        public Vector2 Right { get; private set; }
     }
 
     public struct GamePadState
@@ -172,10 +169,8 @@ namespace Microsoft.Xna.Framework.Input
         {
             ThumbSticks = new GamePadThumbSticks(leftThumbStick, rightThumbStick);
             this.buttons = buttons;
-            IsConnected = true;
         }
 
-        public bool IsConnected { get; private set; }
         public GamePadThumbSticks ThumbSticks { get; private set; }
 
         public bool IsButtonDown(Buttons button)
@@ -191,7 +186,7 @@ namespace Microsoft.Xna.Framework.Input
 
     public static class GamePad
     {
-        static readonly GamePadState[] states = new GamePadState[4];
+        static readonly GamePadState[] states = new GamePadState[2];
 
         public static GamePadState GetState(PlayerIndex playerIndex)
         {

@@ -10,9 +10,7 @@ namespace Microsoft.Xna.Framework
     public enum PlayerIndex
     {
         One,
-        Two,
-        Three,
-        Four
+        Two
     }
 
     public static class MathHelper
@@ -44,11 +42,6 @@ namespace Microsoft.Xna.Framework
         public static Vector2 operator /(Vector2 v, float divider)
         {
             return new Vector2(v.X / divider, v.Y / divider);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.CurrentCulture, "{{X:{0} Y:{1}}}", X, Y);
         }
     }
 
@@ -145,10 +138,6 @@ namespace Microsoft.Xna.Framework
             return new Vector3(v.X * factor, v.Y * factor, v.Z * factor);
         }
 
-        public static Vector3 operator *(float factor, Vector3 v)
-        {
-            return v * factor;
-        }
 
         public static Vector3 operator /(Vector3 v, float divider)
         {
@@ -381,7 +370,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public static Color White { get { return new Color(255, 255, 255); } }
         public static Color Black { get { return new Color(0, 0, 0); } }
         public static Color Gray { get { return new Color(128, 128, 128); } }
-        public static Color Yellow { get { return new Color(255, 255, 0); } }
         public static Color CornflowerBlue { get { return new Color(100, 149, 237); } }
 
         internal System.Drawing.Color ToDrawing()
