@@ -421,13 +421,16 @@ namespace Doppeldecker
         /// <summary>
         /// Tests every bullet of c against every opponent of c; opponents and bullets are updated
         /// here as a side effect, so each is updated once per opponent. An opponent that dies in
-        /// its update leaves c.opponents.
+        /// its update leaves c.opponents, and a bullet that leaves the range in its update leaves
+        /// c.bullets.
         /// </summary>
         private void check_bulletCollision(Character c, GameTime gameTime) {
             for (int j = 0; j < c.opponents.Count; j++) {
                 c.opponents[j].update(gameTime);
                 for (int i = 0; i < c.bullets.Count && j < c.opponents.Count; i++) {
                     c.bullets[i].update(gameTime);
+                    if (i == c.bullets.Count)
+                        break;
                     // Same absolute-coordinate comparison as the AI check, on all three axes, with
                     // a threshold of 10 units.
                     if (Math.Abs(c.opponents[j].getPosition().X) - Math.Abs(c.bullets[i].transform.Translation.X) < 10 &&

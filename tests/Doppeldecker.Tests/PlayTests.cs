@@ -175,9 +175,29 @@ namespace Doppeldecker.Tests
         }
 
         [Fact]
-        public void enemyShotsCostHpThenLivesUntilGameOverAndANewGameIsPlayableAgain()
+        public void shotsOutOfRangeLeaveTheirOwnersListsAndTheGameRunsOn()
         {
             play("Level1");
+            Enemy enemy = game.c_enemies[0];
+            tickUntil(() => enemy.bullets.Count > 0);
+            SceneGraph.Bullet enemyShot = enemy.bullets[0];
+            tickUntil(() => !enemy.bullets.Contains(enemyShot), 200);
+            Assert.True(enemyShot.transform.Translation.Z < game.sg.camera.position.Z);
+
+            PlayerCharacter player = game.player1Character;
+            player.setPosition(new Vector3(0, -20, 0));
+            press(Keys.Space);
+            SceneGraph.Bullet shot = player.bullets.Last();
+            tickUntil(() => !player.bullets.Contains(shot), 200);
+            Assert.True(shot.transform.Translation.Z > 5000);
+            tick(10);
+            Assert.IsType<GameplayScreen>(top);
+        }
+
+        [Fact]
+        public void enemyShotsCostHpThenLivesUntilGameOverAndANewGameIsPlayableAgain()
+        {
+            play("Level2");
             PlayerCharacter player = game.player1Character;
             Assert.Contains(player, game.c_enemies[0].opponents);
             player.setPosition(new Vector3(0, 300, 0));

@@ -10,8 +10,8 @@ using PASS = Doppeldecker.SceneGraph.SceneGraph.PASS;
 namespace Doppeldecker.SceneGraph
 {
     /// <summary>
-    /// Billboarded shot that flies along +Z each frame and removes itself from the scene and the
-    /// player's bullet list once it leaves the range.
+    /// Billboarded shot that flies along +Z each frame and removes itself from the scene and from
+    /// its owner's bullet list once it leaves the range.
     /// </summary>
     class Bullet : Node
     {
@@ -58,6 +58,9 @@ namespace Doppeldecker.SceneGraph
             {
                 Game1.get().sg.remove(this);
                 Game1.get().player1Character.bullets.Remove(this);
+                Game1.get().player2Character.bullets.Remove(this);
+                foreach (var enemy in Game1.get().c_enemies)
+                    enemy.bullets.Remove(this);
                 SceneGui.log("* SHOT DELETED");
             }
             base.update(gameTime);
