@@ -267,7 +267,7 @@ namespace Doppeldecker
             // Both views must be set before the shadow map is built, and both roll with player 1's
             // rotation.
             sg.camera.view = Matrix.CreateLookAt(sg.camera.position, sg.camera.look, Vector3.Transform(Vector3.Up, player1Character.qrot));
-            sg.camera2.view = Matrix.CreateLookAt(sg.camera2.position, sg.camera.look, Vector3.Transform(Vector3.Up, player1Character.qrot));
+            sg.camera2.view = Matrix.CreateLookAt(sg.camera2.position, sg.camera2.look, Vector3.Transform(Vector3.Up, player1Character.qrot));
 
 
             // Shadow map is rendered first, then the screen is cleared again before the real scene
@@ -324,14 +324,16 @@ namespace Doppeldecker
             player1Character.update(gameTime);
             if (player2Character.isActive)
                 player2Character.update(gameTime);
+            // Each enemy once per frame; a copy, because an enemy that dies leaves c_enemies.
+            foreach (Enemy enemy in c_enemies.ToArray())
+                enemy.update(gameTime);
             #region AI
             for (int i = 0; i < c_enemies.Count; i++) {
                 for (int j = 0; j < pcs.Count; j++) {
-                    // Enemies never attack in "Tutorial2". The test compares differences of
-                    // absolute coordinates, not distances, so any enemy nearer the origin than the
-                    // player on X and Y passes.
-                    if (level.getName() != "Tutorial2" && Math.Abs(c_enemies[i].getPosition().X) - Math.Abs(pcs[j].getPosition().X) < 10 &&
-                        Math.Abs(c_enemies[i].getPosition().Y) - Math.Abs(pcs[j].getPosition().Y) < 10) {
+                    // Enemies never attack in "Tutorial2". An enemy attacks a player it is lined up
+                    // with: within 10 units on X and Y, at any distance on Z.
+                    if (level.getName() != "Tutorial2" && Math.Abs(c_enemies[i].getPosition().X - pcs[j].getPosition().X) < 10 &&
+                        Math.Abs(c_enemies[i].getPosition().Y - pcs[j].getPosition().Y) < 10) {
                         c_enemies[i].attack(gameTime);
                     }
                 }
@@ -419,27 +421,22 @@ namespace Doppeldecker
         }
 
         /// <summary>
-        /// Tests every bullet of c against every opponent of c; opponents and bullets are updated
-        /// here as a side effect, so each is updated once per opponent. An opponent that dies in
-        /// its update leaves c.opponents, and a bullet that leaves the range in its update leaves
-        /// c.bullets.
+        /// Tests every bullet of c against every opponent of c. The characters are updated in
+        /// UpdateGame and the bullets in the scene graph, each once per frame.
         /// </summary>
         private void check_bulletCollision(Character c, GameTime gameTime) {
             for (int j = 0; j < c.opponents.Count; j++) {
-                c.opponents[j].update(gameTime);
-                for (int i = 0; i < c.bullets.Count && j < c.opponents.Count; i++) {
-                    c.bullets[i].update(gameTime);
-                    if (i == c.bullets.Count)
-                        break;
-                    // Same absolute-coordinate comparison as the AI check, on all three axes, with
-                    // a threshold of 10 units.
-                    if (Math.Abs(c.opponents[j].getPosition().X) - Math.Abs(c.bullets[i].transform.Translation.X) < 10 &&
-                        Math.Abs(c.opponents[j].getPosition().Y) - Math.Abs(c.bullets[i].transform.Translation.Y) < 10 &&
-                        Math.Abs(c.opponents[j].getPosition().Z) - Math.Abs(c.bullets[i].transform.Translation.Z) < 10) {
-                        // After a removal, i is not stepped back, so the next bullet shifts into
-                        // slot i and is skipped for this opponent.
+                for (int i = 0; i < c.bullets.Count; i++) {
+                    // A hit is within 10 units on X and Y, and on Z within 10 units plus the way
+                    // the shot flies in this frame, so that it cannot fly through between frames.
+                    if (Math.Abs(c.opponents[j].getPosition().X - c.bullets[i].transform.Translation.X) < 10 &&
+                        Math.Abs(c.opponents[j].getPosition().Y - c.bullets[i].transform.Translation.Y) < 10 &&
+                        Math.Abs(c.opponents[j].getPosition().Z - c.bullets[i].transform.Translation.Z) <
+                            10 + Math.Abs(c.bullets[i].velocity * gameTime.ElapsedGameTime.TotalMilliseconds)) {
+                        // The next bullet shifts into slot i, so i is stepped back to test it too.
                         sg.remove(c.bullets[i]);
                         c.bullets.Remove(c.bullets[i]);
+                        i--;
                         c.opponents[j].reduce_attribute("hp", 1);
 
 
@@ -463,10 +460,10 @@ namespace Doppeldecker
 
 
         /// <summary>
-        /// Every call reuses the same enemynode, so all spawned enemies share one node, placed at
-        /// (0, 0, 5000).
+        /// Every call loads a node of its own for the new enemy, placed at (0, 0, 5000).
         /// </summary>
         public void spawnEnemy() {
+            enemynode = new FbxNode(Content, "enemy");
             enemynode.transform.Translation = new Vector3(0, 0, 5000);
             e = new Enemy(enemynode);
             c_enemies.Add(e);

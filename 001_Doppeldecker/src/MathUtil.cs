@@ -9,8 +9,8 @@ namespace Doppeldecker
     class MathUtil
     {
         /// <summary>
-        /// One generator shared by createRandomNumberBetween, so repeated calls draw successive
-        /// values from the same sequence.
+        /// One generator shared by createRandomNumberBetween and getRandomBetween, so repeated
+        /// calls draw successive values from the same sequence.
         /// </summary>
         private static Random random = new Random();
 
@@ -173,7 +173,7 @@ namespace Doppeldecker
             float xA = v1.X - v2.X;
             float zA = v1.Z - v2.Z;
             float a = (float)Math.Atan(xA/zA);
-            if (zA <= 0)
+            if (zA < 0)
             {
                 a += (float)Math.PI;
             }
@@ -184,8 +184,7 @@ namespace Doppeldecker
         /// Result is cast to int after scaling; e.g. a 1 and b 4 yield 1, 2 or 3.
         /// </summary>
         public static int getRandomBetween(int a, int b){
-            Random r = new Random();
-		    return (int)(a+r.NextDouble()*(b-a));
+		    return (int)(a+random.NextDouble()*(b-a));
 	    }
     }
 }

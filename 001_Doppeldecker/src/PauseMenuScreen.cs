@@ -36,6 +36,7 @@ namespace Doppeldecker
             Beenden.Selected += QuitGameMenuEntrySelected;
 
             MenuEntries.Add(Resume);
+            MenuEntries.Add(Optionen);
             MenuEntries.Add(Beenden);
         }
 

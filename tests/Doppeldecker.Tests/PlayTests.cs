@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Linq;
 using Doppeldecker.Characters;
 using Doppeldecker.LevelStuff;
@@ -43,7 +44,7 @@ namespace Doppeldecker.Tests
             TryAgainMenuScreen failure = waitFor<TryAgainMenuScreen>();
             Assert.Empty(level.getNodes());
             Assert.True(level.getTasksDone() < level.getTasks());
-            Assert.Equal(new[] { "try again", "return to main menu" }, entries(failure));
+            Assert.Equal(new[] { "next mission", "try again", "return to main menu" }, entries(failure));
 
             choose(failure, "try again");
             Assert.NotSame(level, game.level);
@@ -59,6 +60,7 @@ namespace Doppeldecker.Tests
             play("Tutorial2");
             PlayerCharacter player = game.player1Character;
             Assert.Equal(2, game.c_enemies.Count);
+            player.setPosition(new Vector3(0, 200, 0));
 
             for (int destroyed = 1; destroyed <= 2; destroyed++)
             {
@@ -104,10 +106,14 @@ namespace Doppeldecker.Tests
             play("Level1");
             press(Keys.Escape);
             PauseMenuScreen pause = waitFor<PauseMenuScreen>();
-            Assert.Equal(new[] { "resume game", "return to main menu" }, entries(pause));
+            Assert.Equal(new[] { "resume game", "options", "return to main menu" }, entries(pause));
             float z = game.level.getNodes()[0].transform.Translation.Z;
             tick(10);
             Assert.Equal(z, game.level.getNodes()[0].transform.Translation.Z);
+            choose(pause, "options");
+            waitFor<OptionsMenuScreen>();
+            press(Keys.Escape);
+            Assert.Same(pause, waitFor<PauseMenuScreen>());
 
             choose(pause, "resume game");
             waitFor<GameplayScreen>();
@@ -179,19 +185,70 @@ namespace Doppeldecker.Tests
         {
             play("Level1");
             Enemy enemy = game.c_enemies[0];
+            PlayerCharacter player = game.player1Character;
+            player.setPosition(new Vector3(0, 300, 0));
             tickUntil(() => enemy.bullets.Count > 0);
             SceneGraph.Bullet enemyShot = enemy.bullets[0];
+            player.setPosition(new Vector3(0, -20, 0));
             tickUntil(() => !enemy.bullets.Contains(enemyShot), 200);
             Assert.True(enemyShot.transform.Translation.Z < game.sg.camera.position.Z);
+            Assert.Equal(10, player.get_attribute("hp"));
 
-            PlayerCharacter player = game.player1Character;
-            player.setPosition(new Vector3(0, -20, 0));
             press(Keys.Space);
             SceneGraph.Bullet shot = player.bullets.Last();
             tickUntil(() => !player.bullets.Contains(shot), 200);
             Assert.True(shot.transform.Translation.Z > 5000);
             tick(10);
             Assert.IsType<GameplayScreen>(top);
+        }
+
+        [Fact]
+        public void enemiesAndShotsMoveOncePerFrameAtTheirOwnSpeed()
+        {
+            play("Level1");
+            Enemy enemy = game.c_enemies[0];
+            PlayerCharacter player = game.player1Character;
+            player.setPosition(new Vector3(100, 100, 0));
+            press(Keys.Space);
+            SceneGraph.Bullet shot = player.bullets.Last();
+            float enemyZ = enemy.getPosition().Z;
+            float shotZ = shot.transform.Translation.Z;
+            Stopwatch clock = Stopwatch.StartNew();
+            tick(20);
+            // 50 ms for the frame before the clock started; per frame the level brings the enemy
+            // 10 units nearer, and per ms an enemy flies 0.001 units and a shot 5.
+            double ms = clock.Elapsed.TotalMilliseconds + 50;
+            Assert.InRange(enemyZ - enemy.getPosition().Z, 200, 200 + 0.001 * ms + 1);
+            Assert.InRange(shot.transform.Translation.Z - shotZ, 1, 5 * ms);
+        }
+
+        [Fact]
+        public void onlyWithin10UnitsOnXAndYDoEnemiesAttackAndShotsHit()
+        {
+            play("Level1");
+            Enemy enemy = game.c_enemies[0];
+            PlayerCharacter player = game.player1Character;
+            player.setPosition(new Vector3(0, 330, 0));
+            press(Keys.Space);
+            SceneGraph.Bullet shot = player.bullets.Last();
+            tickUntil(() => !player.bullets.Contains(shot), 200);
+            Assert.Equal(3, enemy.get_attribute("hp"));
+            Assert.Empty(enemy.bullets);
+        }
+
+        [Fact]
+        public void spawnedEnemiesHaveNodesOfTheirOwnAndANodeIsInTheSceneOnce()
+        {
+            play("Level1");
+            game.spawnEnemy();
+            game.spawnEnemy();
+            SceneGraph.Node first = game.c_enemies[game.c_enemies.Count - 2].getNode();
+            Assert.NotSame(first, game.c_enemies.Last().getNode());
+            tick(1);
+            game.sg.add(first);
+            tick(1);
+            Assert.Single(game.sg.nodes, first);
+            Assert.Single(game.sg.nodes, game.player1Character.getNode());
         }
 
         [Fact]

@@ -13,7 +13,7 @@ namespace Doppeldecker.Characters
         private System.Random rand = new Random();
         private int hitCount = 0;
         private bool runAway = false;
-        private int enemyCount = 0;
+        private static int enemyCount = 0;
         private bool turnAround = false;
         public TimeSpan ert;
         public double stopseconds;
@@ -30,9 +30,9 @@ namespace Doppeldecker.Characters
             set_attribute(Character.HP, 3);
             set_attribute(Character.HP_MAX, 3);
             set_attribute(Character.SPEED, 0.001);
+            set_attribute(Character.SPEED_MIN, 0);
 
-            // enemyCount is an instance field starting at 0, so every enemy gets the suffix 0 and
-            // names repeat.
+            // enemyCount is shared by all enemies, so each gets a suffix of its own.
             setName(n.modelName + enemyCount++);
             setType("enemy");
             setColor(new Vector4(0, 1, 0, 1));
@@ -86,18 +86,15 @@ namespace Doppeldecker.Characters
 
         /// <summary>
         /// Time-scaled step: 0.001 units per ms at 16 ms moves 0.016 units per frame toward -Z.
-        /// Milliseconds is only the ms part of the TimeSpan, so frames of a second or more lose the
-        /// whole seconds.
         /// </summary>
         public void move(GameTime gameTime)
         {
-            setPosition(getPosition() + new Vector3(0, 0, (float)(-get_attribute(Character.SPEED)) * gameTime.ElapsedGameTime.Milliseconds));
+            setPosition(getPosition() + new Vector3(0, 0, (float)(-get_attribute(Character.SPEED) * gameTime.ElapsedGameTime.TotalMilliseconds)));
         }
 
         public override void update(GameTime gameTime)
         {
-            // Runs before base.update, so the base clamp to SPEED_MIN and SPEED_MAX (both 1 by
-            // default) has already set speed to 1 by the next frame.
+            // Runs before base.update, which clamps speed between SPEED_MIN (0) and SPEED_MAX (1).
             move(gameTime);
             base.update(gameTime);
         }

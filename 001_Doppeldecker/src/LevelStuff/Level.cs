@@ -243,6 +243,7 @@ namespace Doppeldecker.LevelStuff
                     Game1.get().sg.remove(assets[i]);
                     assets.Remove(assets[i]);
                     hits.RemoveAt(i);
+                    i--;
                     SceneGui.log("*** ASSET DELETED");
                 }
 

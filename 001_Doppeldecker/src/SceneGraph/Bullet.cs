@@ -52,7 +52,7 @@ namespace Doppeldecker.SceneGraph
         public override void update(GameTime gameTime)
         {
             // Speed is per millisecond: with velocity 5 and a 16 ms frame the shot moves 80 units.
-            transform.Translation += new Vector3(0, 0, velocity * gameTime.ElapsedGameTime.Milliseconds);
+            transform.Translation += new Vector3(0, 0, velocity * (float)gameTime.ElapsedGameTime.TotalMilliseconds);
             // A shot is dropped beyond Z 5000 or once it falls behind the camera.
             if (transform.Translation.Z > 5000 || transform.Translation.Z < Game1.get().sg.camera.position.Z)
             {
@@ -74,11 +74,11 @@ namespace Doppeldecker.SceneGraph
             particleEffect.Parameters["color"].SetValue(color);
             // The billboard normal points from the look target back to the camera, so the quad
             // faces the viewer.
-            Vector3 normal = Vector3.Normalize(Game1.get().sg.camera.position - Game1.get().sg.camera.look);
-            Matrix lookat = Matrix.CreateBillboard(transform.Translation, Game1.get().sg.camera.position, Vector3.UnitY, normal);
+            Vector3 normal = Vector3.Normalize(camera.position - camera.look);
+            Matrix lookat = Matrix.CreateBillboard(transform.Translation, camera.position, Vector3.UnitY, normal);
             Matrix all = lookat * camera.view * Game1.get().proj;
             particleEffect.Parameters["worldViewProj"].SetValueTranspose(all);
-            particleEffect.Parameters["color"].SetValue(true);
+            particleEffect.Parameters["color"].SetValue(color);
             particleEffect.CommitChanges();
             quadRenderer.Render(Vector3.Zero, size);
             particleEffect.Techniques[0].Passes[0].End();

@@ -70,7 +70,7 @@ namespace Doppeldecker.SceneGraph
 
                 
                 particleEffect.Parameters["worldViewProj"].SetValueTranspose(world_trans_view_proj);
-                particleEffect.Parameters["color"].SetValue(true);
+                particleEffect.Parameters["color"].SetValue(color);
 
                 particleEffect.CommitChanges();
 

@@ -83,11 +83,11 @@ namespace Doppeldecker.SceneGraph
 
             // Order the particles back to front by their distance to the camera.
             _particles.Sort();
-            Vector3 cameraNormal = Vector3.Normalize(Game1.get().sg.camera.position - Game1.get().sg.camera.look);
+            Vector3 cameraNormal = Vector3.Normalize(camera.position - camera.look);
 
             foreach (Particle particle in _particles) {
                 // Give the texture the right position.
-                Matrix billboard = Matrix.CreateBillboard(particle.Position, Game1.get().sg.camera.position, Vector3.UnitY, cameraNormal);
+                Matrix billboard = Matrix.CreateBillboard(particle.Position, camera.position, Vector3.UnitY, cameraNormal);
                 Matrix worldViewProjection = billboard * camera.view * Game1.get().proj;
 
 

@@ -136,8 +136,8 @@ namespace Doppeldecker.SceneGraph
                     // The position is always replaced by the point PointMove returns.
                     node.transform.Translation = point_on_terrain;
 
-                    node.lasttransform = node.transform;
                     node.lastlasttransform = node.lasttransform;
+                    node.lasttransform = node.transform;
                 }
             }
         }
@@ -181,7 +181,8 @@ namespace Doppeldecker.SceneGraph
         {
             if (addnodes.Contains(n) || nodes.Contains(n))
             {
-                if (!nodes.Contains(n))
+                // A node that is queued for removal may be added back: update removes it first.
+                if (addnodes.Contains(n) || !removenodes.Contains(n))
                 {
                     SceneGui.log("node already in scenegraph: " + n.modelName);
                     return;

@@ -105,7 +105,7 @@ namespace Doppeldecker.SceneGraph
 
                 particleEffect.Parameters["worldViewProj"].SetValueTranspose(worldViewProj);
 
-                particleEffect.Parameters["color"].SetValue(true);
+                particleEffect.Parameters["color"].SetValue(color);
 
                 // In XNA 3.1, parameter changes made inside an active pass must be committed
                 // before drawing, or the quad uses stale values.

@@ -36,8 +36,9 @@ namespace Doppeldecker.Screens
             optionsMenuEntry.Selected += OptionsMenuEntrySelected;
             quitGameMenuEntry.Selected += QuitGameMenuEntrySelected;
 
-            // "next mission" is offered on every level except "Tutorial1".
-            if (Game1.get().level.getName() != "Tutorial1")
+            // "next mission" is offered on every level except "Tutorial2", the last part of the
+            // tutorial; from "Tutorial1" it leads on to "Tutorial2".
+            if (Game1.get().level.getName() != "Tutorial2")
                 MenuEntries.Add(Weiter);
             MenuEntries.Add(tryagainMenuEntry);
             MenuEntries.Add(quitGameMenuEntry);
