@@ -181,7 +181,7 @@ namespace Doppeldecker.Tests
         }
 
         [Fact]
-        public void shotsOutOfRangeLeaveTheirOwnersListsAndTheGameRunsOn()
+        public void shotsMoreThan10UnitsOffMissAndOutOfRangeLeaveTheirOwnersLists()
         {
             play("Level1");
             Enemy enemy = game.c_enemies[0];
@@ -189,15 +189,18 @@ namespace Doppeldecker.Tests
             player.setPosition(new Vector3(0, 300, 0));
             tickUntil(() => enemy.bullets.Count > 0);
             SceneGraph.Bullet enemyShot = enemy.bullets[0];
-            player.setPosition(new Vector3(0, -20, 0));
+            // 30 units off the enemy's line: it attacks no more, and the shots of both miss.
+            player.setPosition(new Vector3(0, 330, 0));
             tickUntil(() => !enemy.bullets.Contains(enemyShot), 200);
             Assert.True(enemyShot.transform.Translation.Z < game.sg.camera.position.Z);
             Assert.Equal(10, player.get_attribute("hp"));
+            Assert.Empty(enemy.bullets);
 
             press(Keys.Space);
             SceneGraph.Bullet shot = player.bullets.Last();
             tickUntil(() => !player.bullets.Contains(shot), 200);
             Assert.True(shot.transform.Translation.Z > 5000);
+            Assert.Equal(3, enemy.get_attribute("hp"));
             tick(10);
             Assert.IsType<GameplayScreen>(top);
         }
@@ -220,20 +223,6 @@ namespace Doppeldecker.Tests
             double ms = clock.Elapsed.TotalMilliseconds + 50;
             Assert.InRange(enemyZ - enemy.getPosition().Z, 200, 200 + 0.001 * ms + 1);
             Assert.InRange(shot.transform.Translation.Z - shotZ, 1, 5 * ms);
-        }
-
-        [Fact]
-        public void onlyWithin10UnitsOnXAndYDoEnemiesAttackAndShotsHit()
-        {
-            play("Level1");
-            Enemy enemy = game.c_enemies[0];
-            PlayerCharacter player = game.player1Character;
-            player.setPosition(new Vector3(0, 330, 0));
-            press(Keys.Space);
-            SceneGraph.Bullet shot = player.bullets.Last();
-            tickUntil(() => !player.bullets.Contains(shot), 200);
-            Assert.Equal(3, enemy.get_attribute("hp"));
-            Assert.Empty(enemy.bullets);
         }
 
         [Fact]
