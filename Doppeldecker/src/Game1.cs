@@ -245,7 +245,7 @@ namespace Doppeldecker
             sg.camera.aspectRatio = Game1.get().currentResolution.X / Game1.get().currentResolution.Y;
             sg.camera2.aspectRatio = sg.camera.aspectRatio;
             proj = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(GameConstants.camera_fov),
-                sg.camera.aspectRatio, 1, 100000);
+                sg.camera.aspectRatio, GameConstants.camera_near, GameConstants.camera_far);
             GraphicsDevice.Clear(Color.CornflowerBlue);
             #region zbuffer
             GraphicsDevice.RenderState.DepthBufferEnable = true;
@@ -384,7 +384,7 @@ namespace Doppeldecker
             player1Character.getNode().ready = false;
             Doppeldecker.Interface.SceneGui.log("afterpl");
             sweepCurrentLevel();
-            player1Character.set_attribute("hp", 50);
+            player1Character.set_attribute(Character.HP, 50);
             player1Character.dead = true;
             sg.add(player1Character.getNode());
         }
@@ -437,19 +437,19 @@ namespace Doppeldecker
                         sg.remove(c.bullets[i]);
                         c.bullets.Remove(c.bullets[i]);
                         i--;
-                        c.opponents[j].reduce_attribute("hp", 1);
+                        c.opponents[j].reduce_attribute(Character.HP, 1);
 
 
                         // Score and the tutorial task count only when hp is exactly 0, so a hit
                         // that takes hp below 0 is not rewarded.
-                        if (c.opponents[j].get_attribute("hp") == 0) {
+                        if (c.opponents[j].get_attribute(Character.HP) == 0) {
 
 
                             if (level.getName() == "Tutorial2" && c.getType() == "player") {
                                 level.setTaskDone();
                             }
 
-                            c.addTo_attribute("score", 100);
+                            c.addTo_attribute(Character.SCORE, 100);
                         }
 
                     }

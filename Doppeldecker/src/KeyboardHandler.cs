@@ -140,7 +140,7 @@ namespace Doppeldecker
                     Game1.get().pcs.Remove(Game1.get().player2Character);
                     foreach (Enemy e in Game1.get().c_enemies)
                     {
-                        e.set_attribute("hp", e.get_attribute("hp") / 2);
+                        e.set_attribute(Character.HP, e.get_attribute(Character.HP) / 2);
                     }
                 }
                 else
@@ -151,7 +151,7 @@ namespace Doppeldecker
                     Game1.get().pcs.Add(Game1.get().player2Character);
                     foreach (Enemy e in Game1.get().c_enemies)
                     {
-                        e.set_attribute("hp", e.get_attribute("hp") * 2);
+                        e.set_attribute(Character.HP, e.get_attribute(Character.HP) * 2);
                     }
                 }
 

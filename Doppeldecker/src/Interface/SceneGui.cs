@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System.Collections.Generic;
 using System;
+using Doppeldecker.Characters;
 
 namespace Doppeldecker.Interface
 {
@@ -80,7 +81,7 @@ namespace Doppeldecker.Interface
             string enemiesString = "Remaining Enemies: " + Game1.get().c_enemies.Count;
             string charPosString = "Player position: " + Game1.get().player1Character.getPosition();
             string charLives     = "P1 Lives: " + Game1.get().player1Character.getLives();
-            string charHP        = "P1 HP: " + Game1.get().player1Character.get_attribute("hp");
+            string charHP        = "P1 HP: " + Game1.get().player1Character.get_attribute(Character.HP);
 
             string tasksString = "null";
             string levelName = "null";
@@ -92,8 +93,8 @@ namespace Doppeldecker.Interface
                 levelName = Game1.get().level.getBeschreibung();
             }
             string componentsString = "Components: " + Game1.get().Components.Count;
-            string score1 = "" + Game1.get().player1Character.get_attribute("score");
-            string score2 = "" + Game1.get().player2Character.get_attribute("score");
+            string score1 = "" + Game1.get().player1Character.get_attribute(Character.SCORE);
+            string score2 = "" + Game1.get().player2Character.get_attribute(Character.SCORE);
 
             spriteBatch.Begin();
             spriteBatch.DrawString(guiFont, "Player 1", new Vector2(offset.X, offset.Y), Color.Black);

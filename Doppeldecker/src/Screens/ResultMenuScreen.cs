@@ -1,5 +1,6 @@
 using Doppeldecker.Screens;
 using System;
+using Doppeldecker.Characters;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -77,9 +78,9 @@ namespace Doppeldecker.Screens
             string scorePlayer1;
             string scorePlayer2;
             // Scores are read again from each character's "score" attribute on every draw.
-            double score = Game1.get().player1Character.get_attribute("score");
+            double score = Game1.get().player1Character.get_attribute(Character.SCORE);
             scorePlayer1 = score.ToString();
-            scorePlayer2 = Game1.get().player2Character.get_attribute("score").ToString();
+            scorePlayer2 = Game1.get().player2Character.get_attribute(Character.SCORE).ToString();
             scorePlayer1 = "player 1: " + scorePlayer1;
             scorePlayer2 = "player 2: " + scorePlayer2;
             spriteBatch.Begin();
