@@ -308,8 +308,7 @@ namespace Doppeldecker
             // call while pcs stays empty.
             if (pcs.Count == 0)
             {
-                Screens.GameOverMenuScreen gomenu = new Doppeldecker.Screens.GameOverMenuScreen();
-                Game1.get().screenManager.AddScreen(gomenu);
+                Game1.get().screenManager.AddScreen(new Doppeldecker.Screens.GameOverMenuScreen());
             }
 
             level.update();

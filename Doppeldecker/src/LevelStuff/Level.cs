@@ -185,15 +185,13 @@ namespace Doppeldecker.LevelStuff
             {
                 if (this.getTasksDone() == this.getTasks())
                 {
-                    SuccessMenuScreen success = new SuccessMenuScreen();
-                    Game1.get().screenManager.AddScreen(success);
+                    Game1.get().screenManager.AddScreen(new SuccessMenuScreen());
                 }
                 // Failure only when every node has gone and tasks remain; with tasks equal to
                 // done, success wins.
                 if (this.getNodes().Count == 0 && this.getTasksDone() < this.getTasks())
                 {
-                    TryAgainMenuScreen tryAgain = new TryAgainMenuScreen();
-                    Game1.get().screenManager.AddScreen(tryAgain);
+                    Game1.get().screenManager.AddScreen(new TryAgainMenuScreen());
                 }
             }
             else if (this.getNodes().Count == 0)
@@ -201,13 +199,11 @@ namespace Doppeldecker.LevelStuff
                 // All levels but "Level2" end with the success screen once every node is gone.
                 if (this.getName() != "Level2")
                 {
-                    SuccessMenuScreen success = new SuccessMenuScreen();
-                    Game1.get().screenManager.AddScreen(success);
+                    Game1.get().screenManager.AddScreen(new SuccessMenuScreen());
                 }
                 else
                 {
-                    ResultMenuScreen res = new ResultMenuScreen();
-                    Game1.get().screenManager.AddScreen(res);
+                    Game1.get().screenManager.AddScreen(new ResultMenuScreen());
                 }
             } 
             // die komplette Methode wird für alle Assets ausgeführt, d.h. game.getNodes() kann dynamisch angepasst werden,

@@ -41,9 +41,7 @@ namespace Doppeldecker.SceneGraph
             // Every iteration loads the same path, so all six quads share one texture.
             for (int i = 0; i < 6; i++)
             {
-                string path = tex;
-
-                this.tex = Content.Load<Texture2D>(path);
+                this.tex = Content.Load<Texture2D>(tex);
                 quadRenderer[i] = new QuadRendererComponent();
             }
             

@@ -26,8 +26,7 @@ namespace Doppeldecker.SceneGraph
             base.update(gameTime);
             if (endtime < 0)
                 endtime = gameTime.TotalGameTime.TotalSeconds + (target - transform.Translation).Length() / speed;
-            TimeSpan spawn = gameTime.TotalGameTime;
-            if(spawn.TotalSeconds>endtime)
+            if(gameTime.TotalGameTime.TotalSeconds>endtime)
             {
                 this.die();
             }

@@ -80,7 +80,7 @@ namespace Doppeldecker.SceneGraph
             graphicsDevice.DepthStencilBuffer = oldDepthBuffer;
             graphicsDevice.RenderState.ScissorTestEnable = false;
 
-            shadowMap = (Texture2D)shadowRenderTarget.GetTexture();
+            shadowMap = shadowRenderTarget.GetTexture();
         }
 
         public void DrawShadowMapToScreen(SpriteBatch spriteBatch) {

@@ -95,11 +95,9 @@ namespace Doppeldecker.SceneGraph
 
                 particleEffect.Parameters["baseTexture"].SetValue(tex[i]);
 
-                Matrix newTransformation = transforms[i];
-
                 // The face matrices are fixed world placements and are not combined with the node
                 // transform.
-                Matrix worldViewProj = newTransformation
+                Matrix worldViewProj = transforms[i]
                                      * camera.view
                                      * Game1.get().proj;
 

@@ -78,8 +78,7 @@ namespace Doppeldecker.Screens
             string scorePlayer1;
             string scorePlayer2;
             // Scores are read again from each character's "score" attribute on every draw.
-            double score = Game1.get().player1Character.get_attribute(Character.SCORE);
-            scorePlayer1 = score.ToString();
+            scorePlayer1 = Game1.get().player1Character.get_attribute(Character.SCORE).ToString();
             scorePlayer2 = Game1.get().player2Character.get_attribute(Character.SCORE).ToString();
             scorePlayer1 = "player 1: " + scorePlayer1;
             scorePlayer2 = "player 2: " + scorePlayer2;
