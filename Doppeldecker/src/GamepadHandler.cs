@@ -42,25 +42,25 @@ namespace Doppeldecker
 
             for (int i = 0; i < maxPlayer; i++)
             {
-                GamePadState gamepad2State = GamePad.GetState(indizes[i]);
+                GamePadState gamepadState = GamePad.GetState(indizes[i]);
                 // Scaled by elapsed milliseconds so movement does not depend on frame rate. For
                 // example, a full stick of 1.0 over 16 ms adds 1.6 to dtrans and 0.16 to drot.
-                players[i].dtrans.X += gamepad2State.ThumbSticks.Left.X * 0.1f * gameTime.ElapsedGameTime.Milliseconds;
-                players[i].drot.Z += gamepad2State.ThumbSticks.Left.X * 0.01f * gameTime.ElapsedGameTime.Milliseconds;
-                players[i].dtrans.Y += gamepad2State.ThumbSticks.Left.Y * 0.1f * gameTime.ElapsedGameTime.Milliseconds;
-                players[i].drot.X += gamepad2State.ThumbSticks.Left.Y * 0.01f * gameTime.ElapsedGameTime.Milliseconds;
+                players[i].dtrans.X += gamepadState.ThumbSticks.Left.X * 0.1f * gameTime.ElapsedGameTime.Milliseconds;
+                players[i].drot.Z += gamepadState.ThumbSticks.Left.X * 0.01f * gameTime.ElapsedGameTime.Milliseconds;
+                players[i].dtrans.Y += gamepadState.ThumbSticks.Left.Y * 0.1f * gameTime.ElapsedGameTime.Milliseconds;
+                players[i].drot.X += gamepadState.ThumbSticks.Left.Y * 0.01f * gameTime.ElapsedGameTime.Milliseconds;
 
                 // attack runs on every update while B is held. shotCount counts the held updates
                 // in a row and goes back to 0 on release.
-                if (gamepad2State.IsButtonDown(Buttons.B))
+                if (gamepadState.IsButtonDown(Buttons.B))
                 {
                     players[i].shotCount++;
                     players[i].attack(gameTime);
                 }
-                if (gamepad2State.IsButtonUp(Buttons.B))
+                if (gamepadState.IsButtonUp(Buttons.B))
                     players[i].shotCount = 0;
 
-                prevGamepadState = gamepad2State;
+                prevGamepadState = gamepadState;
             }
         }
     }

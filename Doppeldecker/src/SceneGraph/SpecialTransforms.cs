@@ -15,8 +15,8 @@ namespace Doppeldecker.SceneGraph
         /// <summary>
         /// Built during static initialisation, so these two presets register themselves in theset.
         /// </summary>
-        private static TransformSet W1 = new TransformSet("proto_meelee", 1.0f, 0.0f, new Vector3(0,0,0));
-        private static TransformSet W0 = new TransformSet("proto_distance", 1.0f, (float)Math.PI/2, new Vector3(0, 0, 0));
+        private static TransformSet PROTO_MEELEE = new TransformSet("proto_meelee", 1.0f, 0.0f, new Vector3(0,0,0));
+        private static TransformSet PROTO_DISTANCE = new TransformSet("proto_distance", 1.0f, (float)Math.PI/2, new Vector3(0, 0, 0));
         public class TransformSet
         {
             private string name;

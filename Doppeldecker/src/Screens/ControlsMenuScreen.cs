@@ -1,5 +1,3 @@
-// ControlsMenuScreen.cs
-
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 

@@ -17,18 +17,18 @@ namespace Doppeldecker.Screens
         {
             // Four entries are created and wired, but only "return to main menu" is added to the
             // menu.
-            MenuEntry credits1 = new MenuEntry("next mission");
-            MenuEntry credits2 = new MenuEntry("resume game");
-            MenuEntry credits3 = new MenuEntry("options");
-            MenuEntry credits5 = new MenuEntry("return to main menu");
+            MenuEntry nextMissionMenuEntry = new MenuEntry("next mission");
+            MenuEntry resumeGameMenuEntry = new MenuEntry("resume game");
+            MenuEntry optionsMenuEntry = new MenuEntry("options");
+            MenuEntry quitGameMenuEntry = new MenuEntry("return to main menu");
 
-            credits1.Selected += NextMenuEntrySelected;
-            credits2.Selected += OnCancel;
-            credits3.Selected += OptionsMenuEntrySelected;
-            credits5.Selected += QuitGameMenuEntrySelected;
+            nextMissionMenuEntry.Selected += NextMenuEntrySelected;
+            resumeGameMenuEntry.Selected += OnCancel;
+            optionsMenuEntry.Selected += OptionsMenuEntrySelected;
+            quitGameMenuEntry.Selected += QuitGameMenuEntrySelected;
             IsPopup = true;
 
-            MenuEntries.Add(credits5);
+            MenuEntries.Add(quitGameMenuEntry);
         }
         #endregion
 
